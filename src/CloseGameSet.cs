@@ -1,0 +1,7 @@
+/// <summary>
+/// Closes the GameSet panel through the generic toggle.
+/// </summary>
+public class CloseGameSet : CloseToggle<GameSet>
+{
+
+}

@@ -1,0 +1,4 @@
+public class InventoryItemAttribute : ObjAttribute
+{
+    
+}

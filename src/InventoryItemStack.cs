@@ -1,0 +1,4 @@
+public class InventoryItemStack
+{
+    public InventoryItemAttribute _attribute;
+}

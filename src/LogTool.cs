@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LogTool
+{
+    public static void Debug(string log)
+    {
+    }
+}

@@ -1,0 +1,4 @@
+public abstract class Move
+{
+    public abstract void OnUpdate();
+}

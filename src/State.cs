@@ -1,0 +1,10 @@
+public class State
+{
+    /// <summary>
+    /// Empty constructor; the class holds no data.
+    /// </summary>
+    public State() 
+    { 
+
+    }
+}

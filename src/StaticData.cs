@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// 成就数据 随机任务
+/// </summary>
+public class StaticData
+{
+    #region Achievement -----
+    /// <summary>
+    /// The three maps share keys: 1 for daily tasks, 2 for weekly tasks, and 3 for all group-3
+    /// achievements from the container.
+    /// </summary>
+    public Dictionary<int, List<Achievement>> AllNotUnlockAchievements;
+    public Dictionary<int, List<Achievement>> AllUnLockNotGetAchievements;
+    public Dictionary<int, List<Achievement>> AllUnLockAndGetAchievements;
+    #endregion
+
+    /// <summary>
+    /// 排行榜数据
+    /// </summary>
+    public List<int> WeekRankScore;
+
+    /// <summary>
+    /// JsonConvert also calls this constructor when loading, so AchievementCheck and LoadAllData
+    /// must be ready before loading too.
+    /// </summary>
+    public StaticData()
+    {
+        AllNotUnlockAchievements = new Dictionary<int, List<Achievement>>();
+        AllNotUnlockAchievements.Add(1,SingleBase<AchievementCheck>.I.UpdateDayTask());
+        AllNotUnlockAchievements.Add(2, SingleBase<AchievementCheck>.I.UpdateWeekTask());
+        AllNotUnlockAchievements.Add(3, MonoSingle<LoadAllData>.I.AchievementContainer
+            .Achievements[3].Values.ToList());
+        
+        AllUnLockNotGetAchievements = new Dictionary<int, List<Achievement>>();
+        AllUnLockNotGetAchievements.Add(1, new List<Achievement>());
+        AllUnLockNotGetAchievements.Add(2, new List<Achievement>());
+        AllUnLockNotGetAchievements.Add(3, new List<Achievement>());
+
+        AllUnLockAndGetAchievements = new Dictionary<int, List<Achievement>>();
+        AllUnLockAndGetAchievements.Add(1, new List<Achievement>());
+        AllUnLockAndGetAchievements.Add(2, new List<Achievement>());
+        AllUnLockAndGetAchievements.Add(3, new List<Achievement>());
+
+        // 初始化排行榜数据
+        {
+            System.Random random = new System.Random();
+            // The first week uses buff 1: max 1157, middle 583, min 63.
+            int buff = 1;
+            int max = 50 * buff + (int) (1107 *
+                                         UnityEngine.Mathf.Clamp(1 - 0.1f * (buff - 1), 0.7f, 1));
+            int middle = 30 * buff + (int)(1107 * 
+                                           UnityEngine.Mathf.Clamp(0.5f - 0.1f * (buff - 1), 0.4f, 0.5f));
+            int min = 63;
+            WeekRankScore = new List<int>();
+            for (int i = 0; i < 100; i++)
+            {
+                WeekRankScore.Add(RuntimePlayerManager.GetWeekScore(random.Next(0,3), max,middle,min,
+                    random ,random.Next(0,10)));
+            }
+        }
+
+    }
+}

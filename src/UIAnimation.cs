@@ -1,0 +1,10 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// An empty component with no members.
+/// </summary>
+public class UIAnimation : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Abstract base for weapons. EffectValue comes from Equip.
+/// </summary>
+public abstract class Weapon : Equip
+{
+    
+}
