@@ -111,3 +111,35 @@ public enum VerticalMovement
     Top = 0,
     Bottom = 1,
 }
+
+public enum GameMode
+{
+    Normal = 0,
+    Rank = 1,
+}
+
+public enum AudioType
+{
+    Main = 0,
+    Music = 1,
+    UISFX = 2,
+}
+
+public enum CardState
+{
+    Front = 0,
+    Back = 1,
+}
+
+public enum GamingFormId
+{
+    Ad = 0,
+    SaveState = 1,
+    GetProps = 2,
+}
+
+public enum CellType
+{
+    Road = 0,
+    Wall = 1,
+}

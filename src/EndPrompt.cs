@@ -2,7 +2,6 @@ using System.Collections;
 using System.Threading.Tasks;
 using NaughtyAttributes;
 using UnityEngine;
-using UnityEngine.Android;
 using UnityEngine.UI;
 
 public class EndPrompt : UIBase

@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
-using Cysharp.Threading.Tasks;
 using JetBrains.Annotations;
 using NaughtyAttributes;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.Serialization;
 using Random = UnityEngine.Random;
 
 /// <summary>

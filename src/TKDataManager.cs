@@ -124,7 +124,8 @@ public class TKDataManager : UserPrefsManager<PlayerDataTK>
         }
         // Stored as a JSON string inside ES3, so the format follows Newtonsoft, not ES3.
         var content = ES3.Load<string>(ApplicationConst.SaveAchiDataKey,_achiSaveSetting);
-        var data = JsonConvert.DeserializeObject<StaticData>(content);
+        var data = JsonConvert.DeserializeObject<StaticData>(content,
+            new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
         if (data != null)
         {
             StaticData = data;

@@ -1,0 +1,77 @@
+// Prints what the screen shows: every panel that shows with its active texts and buttons, the
+// board while a game shows, the tips, the clips that are playing and the mixer's levels.
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+static class ScreenText
+{
+    private static bool IsPanel(GameObject go) => go.GetComponent<UIBase>() != null || go.GetComponent<LogoShow>() != null;
+
+    private static bool Shows(GameObject go)
+    {
+        if (!go.activeInHierarchy) return false;
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            var group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha <= 0) return false;
+        }
+        return true;
+    }
+
+    public static string Print()
+    {
+        var screen = new StringBuilder($"== screen at {Time.time:0.0} s\n");
+        var all = Object.FindObjectOfType<GlobalControl>().transform.parent.GetComponentsInChildren<Transform>().ToList();
+        var gaming = Object.FindObjectOfType<Gaming>();
+        if (gaming != null) all.AddRange(gaming.transform.parent.parent.GetComponentsInChildren<Transform>());
+        foreach (var panel in all.Select(t => t.gameObject).Where(go => IsPanel(go) && Shows(go)))
+        {
+            screen.Append("panel ").Append(panel.name).Append('\n');
+            Widgets(panel.transform, screen);
+        }
+
+        if (gaming != null && Shows(gaming.gameObject))
+        {
+            screen.Append("board\n");
+            var matrix = MonoSingle<GameTileManager>.I.Matrix;
+            for (int row = 0; row < GameConst.Rows; row++)
+            {
+                screen.Append(' ').Append(string.Join(" ", Enumerable.Range(0, GameConst.Columns)
+                    .Select(col => matrix[row, col]?.Level ?? 0))).Append('\n');
+            }
+        }
+
+        foreach (var tip in all.Select(t => t.GetComponent<TipItem>()).Where(t => t != null && t.gameObject.activeInHierarchy))
+        {
+            screen.Append($"tip \"{tip.GetComponentsInChildren<Text>()[0].text}\"\n");
+        }
+        foreach (var source in all.Select(t => t.GetComponent<AudioSource>()).Where(s => s != null && s.isPlaying))
+        {
+            screen.Append($"playing {source.clip.name} on {source.outputAudioMixerGroup?.name}\n");
+        }
+        screen.Append("mixer");
+        foreach (var level in new[] { "Main", "Music", "UISFX" })
+        {
+            if (SceneBuilder.Mixer.GetFloat(level, out float db)) screen.Append($" {level}={db:0.##}");
+        }
+        return screen.Append('\n').ToString();
+    }
+
+    private static void Widgets(Transform t, StringBuilder screen)
+    {
+        for (int i = 0; i < t.childCount; i++)
+        {
+            var child = t.GetChild(i).gameObject;
+            if (!child.activeInHierarchy || IsPanel(child)) continue;
+            var text = child.GetComponent<Text>();
+            if (text != null && text.text.Length > 0) screen.Append($"  {child.name}=\"{text.text}\"\n");
+            var image = child.GetComponent<Image>();
+            if (image != null && image.sprite != null) screen.Append($"  {child.name}<{image.sprite.name}>\n");
+            var button = child.GetComponent<Button>();
+            if (button != null) screen.Append(button.Blocked() == null ? $"  [{child.name}]\n" : $"  [{child.name} off]\n");
+            Widgets(child.transform, screen);
+        }
+    }
+}
