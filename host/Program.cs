@@ -55,7 +55,7 @@ static class Program
         switch (words[0])
         {
             case "click":
-                Press(GameObject.Find(arg)?.GetComponent<Button>(), "click " + arg);
+                Press(ScreenText.FindButton(arg), "click " + arg);
                 break;
             case "tap":
                 var item = MonoSingle<GameTileManager>.I.Matrix[int.Parse(arg), int.Parse(words[2])];
@@ -69,7 +69,7 @@ static class Program
                 Engine.Keys.Add(arg == "home" ? KeyCode.Home : KeyCode.Escape);
                 break;
             case "slide":
-                var slider = GameObject.Find(arg)?.GetComponent<Slider>();
+                var slider = ScreenText.All().FirstOrDefault(t => t.name == arg && t.gameObject.activeInHierarchy)?.GetComponent<Slider>();
                 if (slider == null) Console.WriteLine($"slide {arg}: no such slider");
                 else slider.value = float.Parse(words[2], CultureInfo.InvariantCulture);
                 break;

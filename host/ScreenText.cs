@@ -1,5 +1,6 @@
 // Prints what the screen shows: every panel that shows with its active texts and buttons, the
 // board while a game shows, the tips, the clips that are playing and the mixer's levels.
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -20,12 +21,28 @@ static class ScreenText
         return true;
     }
 
-    public static string Print()
+    /// <summary>Every object of the loaded scenes, in tree order.</summary>
+    public static List<Transform> All()
     {
-        var screen = new StringBuilder($"== screen at {Time.time:0.0} s\n");
         var all = Object.FindObjectOfType<GlobalControl>().transform.parent.GetComponentsInChildren<Transform>().ToList();
         var gaming = Object.FindObjectOfType<Gaming>();
         if (gaming != null) all.AddRange(gaming.transform.parent.parent.GetComponentsInChildren<Transform>());
+        return all;
+    }
+
+    /// <summary>The button on the active object NAME or path a/b; one whose press can land first.</summary>
+    public static Button FindButton(string name) =>
+        All().Where(t => t.gameObject.activeInHierarchy && ("/" + Path(t)).EndsWith("/" + name))
+            .Select(t => t.GetComponent<Button>()).Where(b => b != null)
+            .OrderBy(b => b.Blocked() == null ? 0 : 1).FirstOrDefault();
+
+    private static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+
+    public static string Print()
+    {
+        var screen = new StringBuilder($"== screen at {Time.time:0.0} s\n");
+        var all = All();
+        var gaming = Object.FindObjectOfType<Gaming>();
         foreach (var panel in all.Select(t => t.gameObject).Where(go => IsPanel(go) && Shows(go)))
         {
             screen.Append("panel ").Append(panel.name).Append('\n');
@@ -41,6 +58,8 @@ static class ScreenText
                 screen.Append(' ').Append(string.Join(" ", Enumerable.Range(0, GameConst.Columns)
                     .Select(col => matrix[row, col]?.Level ?? 0))).Append('\n');
             }
+            int deletable = matrix.Cast<Item>().Count(i => i != null && i.Tile.GetComponentsInChildren<Button>().Any(b => b.gameObject.activeInHierarchy));
+            if (deletable > 0) screen.Append($"delete buttons on {deletable} cards\n");
         }
 
         foreach (var tip in all.Select(t => t.GetComponent<TipItem>()).Where(t => t != null && t.gameObject.activeInHierarchy))
@@ -64,11 +83,13 @@ static class ScreenText
         for (int i = 0; i < t.childCount; i++)
         {
             var child = t.GetChild(i).gameObject;
-            if (!child.activeInHierarchy || IsPanel(child)) continue;
+            if (!child.activeInHierarchy || IsPanel(child) || child.GetComponent<TileItem>() != null) continue;
             var text = child.GetComponent<Text>();
             if (text != null && text.text.Length > 0) screen.Append($"  {child.name}=\"{text.text}\"\n");
             var image = child.GetComponent<Image>();
             if (image != null && image.sprite != null) screen.Append($"  {child.name}<{image.sprite.name}>\n");
+            var slider = child.GetComponent<Slider>();
+            if (slider != null) screen.Append($"  {child.name}={slider.value:0.##}\n");
             var button = child.GetComponent<Button>();
             if (button != null) screen.Append(button.Blocked() == null ? $"  [{child.name}]\n" : $"  [{child.name} off]\n");
             Widgets(child.transform, screen);

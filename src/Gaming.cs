@@ -83,6 +83,7 @@ public class Gaming : UIBase
             MonoSingle<GameTileManager>.I.StartNewGame();
         }
 
+        GameState.IsGaming = true;
         //开始计时
         _gameContinue = true;
         // Timer reschedules itself once a second while _gameContinue is true; calling it again
@@ -97,6 +98,7 @@ public class Gaming : UIBase
         _stepController.UnLoadAllAd();
         // Clearing the flag stops the next scheduled Timer tick from counting or rescheduling.
         _gameContinue = false;
+        GameState.IsGaming = false;
         base.Close();
     }
 
