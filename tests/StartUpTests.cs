@@ -34,7 +34,7 @@ public class StartUpTests
         Assert.True(File.Exists(Path.Combine(host.Data, "SaveFile.es3")));
         Assert.DoesNotContain("WeekRankScore", File.ReadAllText(achievements));
 
-        output = host.Run("wait 8\nscreen\nclick ShowRankList\nclick _next\nclick _next\nscreen\n");
+        output = host.Run("wait 8\nscreen\nclick ShowActiveTask\nclick CloseActiveTask\nclick ShowRankList\nclick _next\nclick _next\nscreen\n");
         screens = GameHost.Screens(output);
         Assert.DoesNotContain("TaptapLogin", output);
         Assert.Contains("panel MainMenu", screens[0]);
