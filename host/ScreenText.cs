@@ -21,14 +21,8 @@ static class ScreenText
         return true;
     }
 
-    /// <summary>Every object of the loaded scenes, in tree order.</summary>
-    public static List<Transform> All()
-    {
-        var all = Object.FindObjectOfType<GlobalControl>().transform.parent.GetComponentsInChildren<Transform>().ToList();
-        var gaming = Object.FindObjectOfType<Gaming>();
-        if (gaming != null) all.AddRange(gaming.transform.parent.parent.GetComponentsInChildren<Transform>());
-        return all;
-    }
+    /// <summary>Every active object.</summary>
+    public static List<Transform> All() => Object.FindObjectsOfType<Transform>().ToList();
 
     /// <summary>The button on the active object NAME or path a/b; one whose press can land first.</summary>
     public static Button FindButton(string name) =>
@@ -70,6 +64,8 @@ static class ScreenText
         {
             screen.Append($"playing {source.clip.name} on {source.outputAudioMixerGroup?.name}\n");
         }
+        int units = all.Count(t => t.GetComponent<AudioUnit>() != null && t.gameObject.activeInHierarchy);
+        if (units > 0) screen.Append($"audio units in use {units}\n");
         screen.Append("mixer");
         foreach (var level in new[] { "Main", "Music", "UISFX" })
         {

@@ -47,7 +47,7 @@ public sealed class GameHost : IDisposable
 
     /// <summary>The screens in an output, in order.</summary>
     public static string[] Screens(string output) =>
-        output.Split("== screen").Skip(1).Select(s => s.Substring(0, s.IndexOf("\nmixer", StringComparison.Ordinal) + 1)).ToArray();
+        output.Split("== screen").Skip(1).Select(s => s.Substring(0, s.IndexOf('\n', s.IndexOf("\nmixer", StringComparison.Ordinal) + 1) + 1)).ToArray();
 
     /// <summary>The board of a screen, row by row.</summary>
     public static int[][] Board(string screen)

@@ -59,6 +59,9 @@ namespace UnityEngine
             else obj.Destroyed = true;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            GameObject.All.Where(go => go.activeInHierarchy).SelectMany(go => go.Components.OfType<T>()).ToArray();
+
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (var go in GameObject.All.ToArray())
