@@ -52,7 +52,7 @@ public class StartInitSequence : MonoSingle<StartInitSequence>,IFangChenMiCallBa
     /// Pauses about one second between steps. It yields the WaitForSeconds through a nested
     /// iterator.
     /// </summary>
-    IEnumerable StepInterval()
+    IEnumerator StepInterval()
     {
         yield return _waitForSeconds;
     }

@@ -16,8 +16,6 @@ namespace UnityEngine
         public bool isPlaying => _startedAt >= 0 && clip != null && (loop || Time.time - _startedAt + time < clip.length);
 
         public void Play() => _startedAt = Time.time;
-
-        public void Stop() => _startedAt = -1;
     }
 }
 

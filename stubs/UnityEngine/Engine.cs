@@ -217,7 +217,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float timeScale { get; set; } = 1;
         internal static int FrameCount => (int)Math.Round(time / Engine.Step);
     }
 

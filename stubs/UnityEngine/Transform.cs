@@ -44,8 +44,6 @@ namespace UnityEngine
             parent.Children.Insert(System.Math.Min(index, parent.Children.Count), this);
         }
 
-        public int GetSiblingIndex() => parent == null ? 0 : parent.Children.IndexOf(this);
-
         internal void CopyTransform(Transform to)
         {
             to.localPosition = localPosition;

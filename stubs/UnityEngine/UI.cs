@@ -76,16 +76,10 @@ namespace UnityEngine
         public float length { get; set; } = 1;
     }
 
-    /// <summary>No renderer: Emit only counts the particles.</summary>
+    /// <summary>No renderer: Emit only logs the particles.</summary>
     public sealed class ParticleSystem : Component
     {
-        public int particleCount { get; private set; }
-
-        public void Emit(int count)
-        {
-            particleCount += count;
-            Debug.Log($"{name} emits {count} particles");
-        }
+        public void Emit(int count) => Debug.Log($"{name} emits {count} particles");
     }
 }
 
