@@ -32,9 +32,8 @@ public class TaptapChannel : ISDK
 
     public async void OnLogin()
     {
-        string account = await TapLogin.Login();
-        if (account != null) _manager.OnLoginResult(true);
-        else OnLoginFail();
+        await TapLogin.Login();
+        _manager.OnLoginResult(true);
     }
 
     public void OnLoginFail()

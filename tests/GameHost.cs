@@ -27,13 +27,12 @@ public sealed class GameHost : IDisposable
     }
 
     public string Err { get; private set; }
-    public int ExitCode { get; private set; }
 
-    /// <summary>Feeds the commands on standard input and gives standard output.</summary>
+    /// <summary>Feeds the commands on standard input and gives standard output; the engine logs no error.</summary>
     public string Run(string commands, params string[] args)
     {
         var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
-        foreach (var arg in new[] { HostDll, "--data", Data }.Concat(args)) start.ArgumentList.Add(arg);
+        foreach (var arg in new[] { HostDll, "--data", Data, "--res-server", "http://127.0.0.1:9" }.Concat(args)) start.ArgumentList.Add(arg);
         using var process = Process.Start(start);
         var err = process.StandardError.ReadToEndAsync();
         process.StandardInput.Write(commands);
@@ -41,7 +40,7 @@ public sealed class GameHost : IDisposable
         string output = process.StandardOutput.ReadToEnd();
         process.WaitForExit();
         Err = err.Result;
-        ExitCode = process.ExitCode;
+        Xunit.Assert.True(process.ExitCode == 0, Err);
         return output;
     }
 

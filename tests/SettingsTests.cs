@@ -35,6 +35,5 @@ public class SettingsTests
         Assert.Contains("panel Gaming", output);
         Assert.Contains("game start quit", host.Err);
         Assert.True(File.Exists(Path.Combine(host.Data, "SaveFile.es3")));
-        Assert.Equal(0, host.ExitCode);
     }
 }

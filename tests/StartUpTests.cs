@@ -12,7 +12,6 @@ public class StartUpTests
         Assert.Contains("panel InitLoadPage", output);
         Assert.Contains("_downPrompt=\"", output);
         Assert.Contains("click nothing: no such button", output);
-        Assert.Equal(0, host.ExitCode);
     }
 
     [Fact]
@@ -43,7 +42,6 @@ public class StartUpTests
         var settings = new ES3Settings(achievements, ES3.EncryptionType.AES, ApplicationConst.SavePassword);
         var saved = Newtonsoft.Json.Linq.JObject.Parse(ES3.Load<string>(ApplicationConst.SaveAchiDataKey, settings));
         Assert.Equal(100, saved["WeekRankScore"].Count());
-        Assert.Equal(0, host.ExitCode);
     }
 
     [Fact]
