@@ -27,13 +27,7 @@ namespace ByteDance.Union
 
     public static class AdSdk
     {
-        public static bool IsInitialized { get; private set; }
-
-        public static void Init(string appId)
-        {
-            IsInitialized = true;
-            Debug.Log("ad sdk init: " + appId);
-        }
+        public static void Init(string appId) => Debug.Log("ad sdk init: " + appId);
 
         public static AdNative CreateAdNative() => new AdNative();
     }

@@ -17,7 +17,6 @@ namespace UnityEngine
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public override string ToString() => $"({x}, {y})";
     }
 
     public struct Vector2Int
@@ -30,7 +29,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public override string ToString() => $"({x}, {y})";
     }
 
     public struct Vector3
@@ -62,7 +60,6 @@ namespace UnityEngine
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x}, {y}, {z})";
     }
 
     public struct Color
@@ -109,7 +106,6 @@ namespace UnityEngine
         public static bool operator !=(Hash128 a, Hash128 b) => !(a == b);
         public override bool Equals(object o) => o is Hash128 h && h == this;
         public override int GetHashCode() => _hex?.GetHashCode() ?? 0;
-        public override string ToString() => _hex;
     }
 
     public static class Mathf

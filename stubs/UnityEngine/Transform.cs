@@ -17,11 +17,7 @@ namespace UnityEngine
             set => localEulerAngles = value;
         }
 
-        public Vector3 position
-        {
-            get => parent == null ? localPosition : parent.position + localPosition;
-            set => localPosition = parent == null ? value : value - parent.position;
-        }
+        public Vector3 position => parent == null ? localPosition : parent.position + localPosition;
 
         public int childCount => Children.Count;
 
