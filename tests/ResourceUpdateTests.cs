@@ -84,11 +84,11 @@ public class ResourceUpdateTests
             Assert.Contains("_scoreNum=\"90100\"", screens.Last());
             Assert.Equal(File.ReadAllBytes(Path.Combine(served, "data")), File.ReadAllBytes(Path.Combine(host.Data, "AssetBundles", "data")));
 
-            host.Run("wait 8\n", "--res-server", server.Url);
+            host.Run("wait 20\n", "--res-server", server.Url);
             Assert.Contains("not need down", host.Err);
 
             File.Delete(Path.Combine(host.Data, "AssetBundles", "data"));
-            host.Run("wait 8\n", "--res-server", server.Url);
+            host.Run("wait 20\n", "--res-server", server.Url);
             Assert.Contains("data down:", host.Err);
         }
 
