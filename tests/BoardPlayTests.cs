@@ -22,7 +22,7 @@ public class BoardPlayTests
         Assert.NotEqual("00:00", GameHost.Text(screens[1], "_playerTime"));
 
         host.WriteGame(Mixed, 10);
-        output = host.Run("wait 8\nclick ShowContinueGaming\nswipe left\nscreen\nswipe right\nscreen\n");
+        output = host.Run("wait 12\nclick ShowContinueGaming\nswipe left\nscreen\nswipe right\nscreen\n");
         screens = GameHost.Screens(output);
         var board = GameHost.Board(screens[0]);
         Assert.Equal(new[] { 2, 3 }, board[0].Take(2));
@@ -32,7 +32,7 @@ public class BoardPlayTests
         Assert.Equal("25", GameHost.Text(screens[0], "_currScore"));
         string played = screens[1];
 
-        screens = GameHost.Screens(host.Run("wait 8\nscreen\nclick ShowContinueGaming\nscreen\n"));
+        screens = GameHost.Screens(host.Run("wait 12\nscreen\nclick ShowContinueGaming\nscreen\n"));
         Assert.Contains("_icon<_hasSaveGameIcon>", screens[0]);
         Assert.Equal(GameHost.Board(played), GameHost.Board(screens[1]));
         Assert.Equal(GameHost.Text(played, "_currScore"), GameHost.Text(screens[1], "_currScore"));
@@ -53,7 +53,7 @@ public class BoardPlayTests
         using var host = new GameHost();
         host.Run(GameHost.Login);
         host.WriteGame(Mixed, 10);
-        string output = host.Run("wait 8\nclick ShowRankGaming\nscreen\nclick _cancelButton\nscreen\n" +
+        string output = host.Run("wait 12\nclick ShowRankGaming\nscreen\nclick _cancelButton\nscreen\n" +
                                  "click ShowNormalGaming\nscreen\nclick _confirmButton\nscreen\n" +
                                  "click ShowGameSetInPlayView\nclick CloseGamingViewBackMainMenu\nscreen\n" +
                                  "click ShowRankGaming\nclick _confirmButton\nscreen\nclick _reStartButton\nscreen\nclick _confirmButton\nscreen\n");
@@ -73,7 +73,7 @@ public class BoardPlayTests
         Assert.Equal("0", GameHost.Text(screens[7], "_currScore"));
 
         host.WriteGame(NoMove, 480);
-        screens = GameHost.Screens(host.Run("wait 8\nclick ShowContinueGaming\nswipe left\nscreen\nclick CloseEndPromptAndBackHome\nscreen\n"));
+        screens = GameHost.Screens(host.Run("wait 12\nclick ShowContinueGaming\nswipe left\nscreen\nclick CloseEndPromptAndBackHome\nscreen\n"));
         Assert.Contains("panel EndPrompt", screens[0]);
         Assert.Equal("480", GameHost.Text(screens[0], "_lastScore"));
         Assert.Contains("panel MainMenu", screens[1]);

@@ -10,7 +10,8 @@ using Newtonsoft.Json.Linq;
 /// </summary>
 public sealed class GameHost : IDisposable
 {
-    public const string Login = "wait 5\nclick _agreeProtocolButton\nclick _tapLoginButton\nwait 8\n";
+    public const string SignIn = "click _agreeProtocolButton\nclick _tapLoginButton\nwait 12\n";
+    public const string Login = "wait 10\n" + SignIn;
 
     public string Data { get; } = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 

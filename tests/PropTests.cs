@@ -17,7 +17,7 @@ public class PropTests
         using var host = new GameHost();
         host.Run(GameHost.Login);
         host.WriteGame(Start, 7);
-        string output = host.Run("wait 8\nclick ShowContinueGaming\nswipe left\nswipe right\nclick _backButton\nclick _backButton\nscreen\n" +
+        string output = host.Run("wait 12\nclick ShowContinueGaming\nswipe left\nswipe right\nclick _backButton\nclick _backButton\nscreen\n" +
                                  "swipe left\nscreen\nclick _backButton\nscreen\nclick _cancelButton\nscreen\n" +
                                  "click _backButton\nclick _lookAdButton\nscreen\nwait 4\nscreen\n");
         var screens = GameHost.Screens(output);
@@ -42,7 +42,7 @@ public class PropTests
         using var host = new GameHost();
         host.Run(GameHost.Login);
         host.WriteGame(Start, 7);
-        string output = host.Run("wait 8\nclick ShowContinueGaming\nclick _destroyButton\nscreen\ntap 3 0\nscreen\n" +
+        string output = host.Run("wait 12\nclick ShowContinueGaming\nclick _destroyButton\nscreen\ntap 3 0\nscreen\n" +
                                  "click _destroyButton\nclick _destroyButton\nscreen\nclick _destroyButton\ntap 0 1\nscreen\n" +
                                  "click _destroyButton\nclick _lookAdButton\nwait 4\nscreen\n");
         var screens = GameHost.Screens(output);

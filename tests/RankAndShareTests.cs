@@ -36,7 +36,7 @@ public class RankAndShareTests
         using var host = new GameHost();
         host.Run(GameHost.Login);
         host.WriteGame(BoardPlayTests.NoMove, 482);
-        var screens = GameHost.Screens(host.Run("wait 8\nclick ShowContinueGaming\nswipe left\nclick _share\nscreen\nwait 5\nscreen\nclick _close\nscreen\n"));
+        var screens = GameHost.Screens(host.Run("wait 12\nclick ShowContinueGaming\nswipe left\nclick _share\nscreen\nwait 5\nscreen\nclick _close\nscreen\n"));
         Assert.Contains("panel Share", screens[0]);
         Assert.Equal("482", GameHost.Text(screens[0], "_scoreText"));
         Assert.Equal("5", GameHost.Text(screens[0], "_rankText"));
@@ -50,7 +50,7 @@ public class RankAndShareTests
 
         Assert.DoesNotContain("panel Share", screens[2]);
 
-        screens = GameHost.Screens(host.Run("wait 8\nclick ShowRankList\nscreen\n"));
+        screens = GameHost.Screens(host.Run("wait 12\nclick ShowRankList\nscreen\n"));
         Assert.Equal("482", GameHost.Text(screens[0], "_scoreNum"));
         Assert.Equal("5", GameHost.Text(screens[0], "_rankNum"));
         Assert.Equal(482, Scores(screens[0])[5]);

@@ -39,11 +39,11 @@ public class ResourceUpdateTests
                     }
                     byte[] body = File.ReadAllBytes(path);
                     context.Response.ContentLength64 = body.Length;
-                    for (int at = 0; at < body.Length; at += body.Length / 4 + 1)
+                    for (int at = 0; at < body.Length; at += body.Length / 8 + 1)
                     {
-                        await context.Response.OutputStream.WriteAsync(body, at, Math.Min(body.Length / 4 + 1, body.Length - at));
+                        await context.Response.OutputStream.WriteAsync(body, at, Math.Min(body.Length / 8 + 1, body.Length - at));
                         await context.Response.OutputStream.FlushAsync();
-                        if (path.EndsWith("data")) await Task.Delay(150);
+                        if (path.EndsWith("data")) await Task.Delay(200);
                     }
                     context.Response.Close();
                 }
@@ -77,8 +77,8 @@ public class ResourceUpdateTests
         using var host = new GameHost();
         using (var server = new SlowServer(served))
         {
-            string seconds = string.Concat(Enumerable.Repeat("screen\n", 20));
-            string output = host.Run(seconds + GameHost.Login.Substring(7) + "click ShowRankList\nscreen\n", "--res-server", server.Url);
+            string seconds = string.Concat(Enumerable.Repeat("screen\n", 25));
+            string output = host.Run(seconds + GameHost.SignIn + "click ShowRankList\nscreen\n", "--res-server", server.Url);
             var screens = GameHost.Screens(output);
             Assert.Contains(screens, s => s.Contains("_downPrompt=\"文件下载中 ……\"") && s.Contains("_downProcess=\""));
             Assert.Contains("_scoreNum=\"90100\"", screens.Last());
@@ -92,7 +92,7 @@ public class ResourceUpdateTests
             Assert.Contains("data down:", host.Err);
         }
 
-        string offline = host.Run("wait 8\nscreen\n", "--res-server", "http://127.0.0.1:9");
+        string offline = host.Run("wait 12\nscreen\n", "--res-server", "http://127.0.0.1:9");
         Assert.Contains("panel MainMenu", offline);
         Directory.Delete(served, true);
     }

@@ -19,7 +19,7 @@ public class SettingsTests
         Assert.Contains("open url: http://game-site.example/other/Privacy_Policy.html", host.Err);
         Assert.Contains("[CloseGamingViewBackMainMenu]", screens[3]);
 
-        screens = GameHost.Screens(host.Run("wait 8\nclick ShowGameSet\nscreen\n"));
+        screens = GameHost.Screens(host.Run("wait 12\nclick ShowGameSet\nscreen\n"));
         Assert.Contains("_musicSlider=0.5", screens[0]);
         Assert.Contains("Music=-20", screens[0]);
     }
@@ -30,7 +30,7 @@ public class SettingsTests
         using var host = new GameHost();
         host.Run(GameHost.Login);
         File.Delete(Path.Combine(host.Data, "SaveFile.es3"));
-        string output = host.Run("wait 8\nclick ShowNormalGaming\nkey escape\nscreen\nclick CloseGaming\nkey escape\nscreen\n");
+        string output = host.Run("wait 12\nclick ShowNormalGaming\nkey escape\nscreen\nclick CloseGaming\nkey escape\nscreen\n");
         Assert.Single(GameHost.Screens(output));
         Assert.Contains("panel Gaming", output);
         Assert.Contains("game start quit", host.Err);

@@ -18,7 +18,7 @@ public class StartUpTests
     public void LoginLeadsToTheMainMenuAndIsRememberedAtTheNextStart()
     {
         using var host = new GameHost();
-        string output = host.Run("wait 5\nscreen\nclick _tapLoginButton\nclick _agreeProtocolButton\nclick _tapLoginButton\nwait 8\nscreen\n");
+        string output = host.Run("wait 10\nscreen\nclick _tapLoginButton\nclick _agreeProtocolButton\nclick _tapLoginButton\nwait 12\nscreen\n");
         var screens = GameHost.Screens(output);
         Assert.Contains("panel TaptapLogin", screens[0]);
         Assert.Contains("[_tapLoginButton off]", screens[0]);
@@ -33,7 +33,7 @@ public class StartUpTests
         Assert.True(File.Exists(Path.Combine(host.Data, "SaveFile.es3")));
         Assert.DoesNotContain("WeekRankScore", File.ReadAllText(achievements));
 
-        output = host.Run("wait 8\nscreen\nclick ShowActiveTask\nclick CloseActiveTask\nclick ShowRankList\nclick _next\nclick _next\nscreen\n");
+        output = host.Run("wait 12\nscreen\nclick ShowActiveTask\nclick CloseActiveTask\nclick ShowRankList\nclick _next\nclick _next\nscreen\n");
         screens = GameHost.Screens(output);
         Assert.DoesNotContain("TaptapLogin", output);
         Assert.Contains("panel MainMenu", screens[0]);
@@ -48,7 +48,7 @@ public class StartUpTests
     public void WithoutNetworkTheStartWaitsForTheRecheck()
     {
         using var host = new GameHost();
-        string output = host.Run("net off\nwait 5\nscreen\nclick _reCheckButton\nscreen\nnet on\nclick _reCheckButton\nwait 3\n" + GameHost.Login.Substring(7) + "screen\n");
+        string output = host.Run("net off\nwait 5\nscreen\nclick _reCheckButton\nscreen\nnet on\nclick _reCheckButton\nwait 10\n" + GameHost.SignIn + "screen\n");
         var screens = GameHost.Screens(output);
         Assert.Contains("panel NetPrompt", screens[0]);
         Assert.Contains("panel NetPrompt", screens[1]);

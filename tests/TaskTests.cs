@@ -18,7 +18,7 @@ public class TaskTests
         Assert.Equal(Rows(screens[0], "_content").OrderBy(c => c), Rows(screens[2], "_content").OrderBy(c => c));
 
         host.WriteGame(BoardPlayTests.NoMove, 20);
-        screens = GameHost.Screens(host.Run("wait 8\nclick ShowContinueGaming\nswipe left\nscreen\nclick CloseEndPromptAndBackHome\nscreen\n" +
+        screens = GameHost.Screens(host.Run("wait 12\nclick ShowContinueGaming\nswipe left\nscreen\nclick CloseEndPromptAndBackHome\nscreen\n" +
                                             "click ShowActiveTask\nscreen\nclick _getReward\nscreen\nclick _weekTask\nclick _dayTask\nscreen\n" +
                                             "click CloseActiveTask\nclick ShowAllAchievement\nscreen\n"));
         Assert.Contains("tip \"完成1局游戏\"", screens[0]);
@@ -30,12 +30,12 @@ public class TaskTests
         Assert.Contains("_hadGet<_hadGet>", screens[4]);
         Assert.Equal(5, Rows(screens[5], "_content").Length);
 
-        string before = string.Join(",", Rows(GameHost.Screens(host.Run("wait 8\nclick ShowRankList\nclick _next\nclick _next\nscreen\n"))[0], "_scoreNum"));
+        string before = string.Join(",", Rows(GameHost.Screens(host.Run("wait 12\nclick ShowRankList\nclick _next\nclick _next\nscreen\n"))[0], "_scoreNum"));
         var save = host.LoadSave();
         save["LastLoginDay"] = (int)save["LastLoginDay"] - 1;
         save["LastLoginWeek"] = (int)save["LastLoginWeek"] - 1;
         host.WriteSave(save);
-        screens = GameHost.Screens(host.Run("wait 8\nclick ShowActiveTask\nscreen\nclick CloseActiveTask\nclick ShowRankList\nclick _next\nclick _next\nscreen\n"));
+        screens = GameHost.Screens(host.Run("wait 12\nclick ShowActiveTask\nscreen\nclick CloseActiveTask\nclick ShowRankList\nclick _next\nclick _next\nscreen\n"));
         Assert.DoesNotContain("_hadGet", screens[0]);
         Assert.Equal(3, Rows(screens[0], "_content").Length);
         Assert.Equal(101, Rows(screens[1], "_scoreNum").Length);

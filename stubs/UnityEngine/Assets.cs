@@ -149,7 +149,7 @@ namespace UnityEngine
             public UnityWebRequestAsyncOperation SendWebRequest()
             {
                 Task task = _url.StartsWith("http://") || _url.StartsWith("https://") ? Task.Run(Fetch) : Task.Run(ReadFile);
-                Engine.InFlight.Add(() => task.IsCompleted);
+                Engine.InFlight.Add(task);
                 return new UnityWebRequestAsyncOperation { Check = () => _done };
             }
 

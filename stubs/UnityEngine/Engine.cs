@@ -6,6 +6,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -14,7 +15,7 @@ namespace UnityEngine
         public const float Step = 1f / 30f;
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal static readonly List<(float at, MonoBehaviour target, string method)> Invokes = new List<(float, MonoBehaviour, string)>();
-        internal static readonly List<Func<bool>> InFlight = new List<Func<bool>>();
+        internal static readonly List<Task> InFlight = new List<Task>();
         internal static event Action Tick = () => { };
         private static readonly FrameContext Context = new FrameContext();
 
@@ -34,8 +35,8 @@ namespace UnityEngine
         {
             Time.time += Step;
             Time.deltaTime = Step;
-            InFlight.RemoveAll(done => done());
-            if (InFlight.Count > 0) Thread.Sleep(5);
+            InFlight.RemoveAll(request => request.IsCompleted);
+            if (InFlight.Count > 0) Task.WaitAny(InFlight.ToArray(), 20);
 
             foreach (var go in GameObject.All.ToArray())
             {
