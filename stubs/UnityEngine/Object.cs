@@ -219,8 +219,6 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
-
         internal void CopyFields(Component from, Dictionary<Object, Object> map)
         {
             for (Type t = GetType(); t != null && t != typeof(Component); t = t.BaseType)
