@@ -62,18 +62,13 @@ public abstract class UIBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Close hides the page until it resumes; Show keeps it on screen without input.
+    /// Close hides the page until it resumes; Show leaves it on screen as it is, under the next one.
     /// </summary>
     public async Task OnPause(NextOperate nextOperate)
     {
         if (nextOperate == NextOperate.Close)
         {
             await OnHide();
-        }
-        else
-        {
-            CanvasGroup.interactable = false;
-            CanvasGroup.blocksRaycasts = false;
         }
     }
 
@@ -82,11 +77,6 @@ public abstract class UIBase : MonoBehaviour
         if (nextOperate == NextOperate.Close)
         {
             await OnShow();
-        }
-        else
-        {
-            CanvasGroup.interactable = true;
-            CanvasGroup.blocksRaycasts = true;
         }
     }
 }
