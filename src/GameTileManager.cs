@@ -101,7 +101,7 @@ public class GameTileManager : MonoSingle<GameTileManager>
     }
 
     /// <summary>
-    /// Every card goes back to the pool and the undo steps are dropped.
+    /// Every card goes back to the pool, the undo steps are dropped and destroy mode ends.
     /// </summary>
     public void RecycleTileWhenClose()
     {
@@ -114,6 +114,7 @@ public class GameTileManager : MonoSingle<GameTileManager>
         }
 
         MonoSingle<GameInput>.I.StepMemory.ClearOldStep();
+        MonoSingle<StepController>.I.SwitchNotDestroy();
     }
 
     public void DestroyOne(Item item)
@@ -288,6 +289,8 @@ public class GameTileManager : MonoSingle<GameTileManager>
                 Item item = Matrix[i, j];
                 if (item == null)
                     return false;
+                if (item.Level >= _maxCardLevel)
+                    continue;
                 if (j + 1 < GameConst.Columns && Matrix[i, j + 1]?.Level == item.Level)
                     return false;
                 if (i + 1 < GameConst.Rows && Matrix[i + 1, j]?.Level == item.Level)
@@ -353,6 +356,7 @@ public class GameTileManager : MonoSingle<GameTileManager>
             return;
 
         Vector2Int cell = empty[MathfTool.GetRandom(0, empty.Count)];
+        UpdateMaxLevel();
         LevelRandom random = MonoSingle<LoadAllData>.I.RandomTable.Table[_playerData.MaxLevel];
         Item item = CreateTile(cell.x, cell.y, MathfTool.GetRandom(random.Min, random.Max + 1));
         UpdateMaxLevel();

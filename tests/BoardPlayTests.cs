@@ -22,7 +22,7 @@ public class BoardPlayTests
         Assert.NotEqual("00:00", GameHost.Text(screens[1], "_playerTime"));
 
         host.WriteGame(Mixed, 10);
-        output = host.Run("wait 12\nclick ShowContinueGaming\nswipe left\nscreen\nswipe right\nscreen\n");
+        output = host.Run("wait 12\nclick ShowContinueGaming\nclick _destroyButton\nclick CloseGaming\nclick ShowContinueGaming\nswipe left\nscreen\nswipe right\nscreen\n");
         screens = GameHost.Screens(output);
         var board = GameHost.Board(screens[0]);
         Assert.Equal(new[] { 2, 3 }, board[0].Take(2));
@@ -41,7 +41,7 @@ public class BoardPlayTests
 
     public static readonly int[][] NoMove =
     {
-        new[] { 1, 2, 1, 2 },
+        new[] { 30, 30, 1, 2 },
         new[] { 2, 1, 2, 1 },
         new[] { 1, 2, 1, 2 },
         new[] { 2, 1, 2, 1 },
