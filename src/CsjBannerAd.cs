@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A banner ad on its page; a banner that loads after its page has closed is not shown.
 /// </summary>
-public class CsjBannerAd : IBannerAdListener, IBannerAdInteractionListener
+public class CsjBannerAd : IBannerAdListener
 {
     private readonly AdNative _adNative;
     private readonly AdSlot _slot;
@@ -33,21 +33,12 @@ public class CsjBannerAd : IBannerAdListener, IBannerAdInteractionListener
         }
 
         _bannerAd = ad;
-        _bannerAd.SetBannerInteractionListener(this);
         _bannerAd.ShowBannerAd();
     }
 
     public void OnError(int code, string message)
     {
         Debug.Log($"banner ad error {code}: {message}");
-    }
-
-    public void OnAdClicked(int type)
-    {
-    }
-
-    public void OnAdShow(int type)
-    {
     }
 
     public void Dispose()

@@ -13,7 +13,7 @@ public class TipQueue : MonoBehaviour
 
     public static Action<string> ShowTipAction = e => { };
 
-    private readonly Stack<TipItem> _pool = new Stack<TipItem>();
+    private readonly Stack<TipSlider> _pool = new Stack<TipSlider>();
     private readonly List<TipSlider> _showing = new List<TipSlider>();
     private int _index;
 
@@ -24,8 +24,8 @@ public class TipQueue : MonoBehaviour
 
     private void ShowTip(string content)
     {
-        TipSlider tip = _pool.Count > 0 ? (TipSlider)_pool.Pop() : Instantiate(_tipPrefab, _tipAnchor);
-        tip.BackPool = BackPool;
+        TipSlider tip = _pool.Count > 0 ? _pool.Pop() : Instantiate(_tipPrefab, _tipAnchor);
+        tip.BackPool = _ => BackPool(tip);
         tip.transform.SetParent(_tipAnchor);
         tip.gameObject.SetActive(true);
         _index += 1;
@@ -34,10 +34,10 @@ public class TipQueue : MonoBehaviour
         _showing.Add(tip);
     }
 
-    private void BackPool(TipItem tip)
+    private void BackPool(TipSlider tip)
     {
         tip.gameObject.SetActive(false);
-        _showing.Remove((TipSlider)tip);
+        _showing.Remove(tip);
         _pool.Push(tip);
     }
 }

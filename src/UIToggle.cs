@@ -4,7 +4,6 @@ using UnityEngine.UI;
 /// <summary>
 /// A button that switches between an anchor panel and the panel it controls.
 /// </summary>
-[RequireComponent(typeof(Button))]
 public abstract class UIToggle<Anchor, UI> : MonoBehaviour where Anchor : UIBase where UI : UIBase
 {
     private Anchor m_AnchorUI;

@@ -37,13 +37,13 @@ namespace DG.Tweening
 
     public sealed class Tweener : Tween
     {
-        private readonly Func<float, Action<float>> _begin;
+        private readonly Func<Action<float>> _begin;
         private readonly float _duration;
         private Action<float> _apply;
         private float _elapsed;
 
         /// <summary>begin reads the start value when the tween starts and gives the setter for 0..1.</summary>
-        internal Tweener(float duration, Func<float, Action<float>> begin)
+        internal Tweener(float duration, Func<Action<float>> begin)
         {
             _duration = duration;
             _begin = begin;
@@ -51,7 +51,7 @@ namespace DG.Tweening
 
         internal override bool Advance(float dt)
         {
-            _apply ??= _begin(0);
+            _apply ??= _begin();
             _elapsed += dt;
             _apply(_duration <= 0 ? 1 : Mathf.Clamp01(_elapsed / _duration));
             if (_elapsed < _duration) return false;
@@ -101,34 +101,32 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        private static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
-
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration) =>
-            new Tweener(duration, _ =>
+            new Tweener(duration, () =>
             {
                 float from = target.alpha;
                 return t => target.alpha = from + (endValue - from) * t;
             });
 
         public static Tweener DOFade(this AudioSource target, float endValue, float duration) =>
-            new Tweener(duration, _ =>
+            new Tweener(duration, () =>
             {
                 float from = target.volume;
                 return t => target.volume = from + (endValue - from) * t;
             });
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
-            new Tweener(duration, _ =>
+            new Tweener(duration, () =>
             {
                 Vector3 from = target.localScale;
-                return t => target.localScale = Lerp(from, endValue, t);
+                return t => target.localScale = Vector3.Lerp(from, endValue, t);
             });
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) =>
-            new Tweener(duration, _ =>
+            new Tweener(duration, () =>
             {
                 Vector3 from = target.eulerAngles;
-                return t => target.eulerAngles = Lerp(from, endValue, t);
+                return t => target.eulerAngles = Vector3.Lerp(from, endValue, t);
             });
 
         public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween

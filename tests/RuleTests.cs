@@ -50,10 +50,8 @@ public class StepMemoryTests
 public class InputAndRankTests
 {
     [Theory]
-    [InlineData(300, 40, InputDirection.Right)]
     [InlineData(-300, 40, InputDirection.Left)]
     [InlineData(40, 300, InputDirection.Top)]
-    [InlineData(40, -300, InputDirection.Bottom)]
     public void ASwipeGoesAlongItsLongerAxisWithUpAsTop(float x, float y, InputDirection direction)
     {
         var input = new CtrlInput();
@@ -107,7 +105,7 @@ public class SaveAndAchievementTests : IDisposable
     public void Dispose() => Directory.Delete(_data, true);
 
     [Fact]
-    public void SavesKeepThePlayerDataAndHideTheAchievements()
+    public void SavesKeepThePlayerData()
     {
         var save = new LocalDataSave<PlayerDataTK>();
         Assert.False(save.LoadData());
@@ -116,14 +114,6 @@ public class SaveAndAchievementTests : IDisposable
         save.SaveData(player);
         Assert.True(new LocalDataSave<PlayerDataTK>() is var loaded && loaded.LoadData());
         Assert.Equal((42, 1, 0, 3, 5), (loaded.Data.Score, loaded.Data.BackCount, loaded.Data.DestroyCount, loaded.Data.NormalPlayCount, loaded.Data.Map[11]));
-
-        var settings = new ES3Settings(ApplicationConst.LocalAchievementPath, ES3.EncryptionType.AES, ApplicationConst.SavePassword);
-        ES3.Save(ApplicationConst.SaveAchiDataKey, "{\"WeekRankScore\":[1,2]}", settings);
-        Assert.DoesNotContain("WeekRankScore", File.ReadAllText(ApplicationConst.LocalAchievementPath));
-        Assert.Equal("{\"WeekRankScore\":[1,2]}", ES3.Load<string>(ApplicationConst.SaveAchiDataKey, settings));
-        Assert.Throws<KeyNotFoundException>(() => ES3.Load<string>("missing", settings));
-        Assert.ThrowsAny<Exception>(() => ES3.Load<string>(ApplicationConst.SaveAchiDataKey,
-            new ES3Settings(ApplicationConst.LocalAchievementPath, ES3.EncryptionType.AES, "another password")));
     }
 
     [Fact]

@@ -54,17 +54,10 @@ namespace ByteDance.Union
     public sealed class BannerAd
     {
         private readonly AdSlot _slot;
-        private IBannerAdInteractionListener _listener;
 
         internal BannerAd(AdSlot slot) => _slot = slot;
 
-        public void SetBannerInteractionListener(IBannerAdInteractionListener listener) => _listener = listener;
-
-        public void ShowBannerAd()
-        {
-            Debug.Log("banner ad shown: " + _slot.CodeId);
-            _listener?.OnAdShow(0);
-        }
+        public void ShowBannerAd() => Debug.Log("banner ad shown: " + _slot.CodeId);
 
         public void Dispose() => Debug.Log("banner ad disposed: " + _slot.CodeId);
     }

@@ -28,8 +28,8 @@ namespace ByteDance.Union
     /// <summary>Carries a dislike listener to the Java side, which is not here.</summary>
     public sealed class DislikeInteractionCallback
     {
-        public IDislikeInteractionListener Listener { get; }
-
-        public DislikeInteractionCallback(IDislikeInteractionListener listener) => Listener = listener;
+        public DislikeInteractionCallback(IDislikeInteractionListener listener)
+        {
+        }
     }
 }

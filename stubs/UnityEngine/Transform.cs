@@ -23,9 +23,7 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => Children[index];
 
-        public void SetParent(Transform newParent) => SetParent(newParent, true);
-
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        public void SetParent(Transform newParent)
         {
             parent?.Children.Remove(this);
             parent = newParent;
@@ -45,16 +43,12 @@ namespace UnityEngine
             to.localPosition = localPosition;
             to.localScale = localScale;
             to.localEulerAngles = localEulerAngles;
-            if (this is RectTransform from && to is RectTransform rect)
-            {
-                rect.sizeDelta = from.sizeDelta;
-            }
         }
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
+        public Vector2 sizeDelta { get; } = new Vector2(100, 100);
         public Vector2 anchorMin { get; set; }
         public Vector2 anchorMax { get; set; }
 
