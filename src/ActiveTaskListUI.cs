@@ -127,11 +127,13 @@ public class ActiveTaskListUI : UIBase
 
     protected override void Close()
     {
-        // Rows are returned to the pool but stay in _currShow.
+        // Rows are returned to the pool and leave _currShow, so the next opening takes them from the
+        // pool.
         foreach (AchievementUiItem ui in _currShow)
         {
             _uiPool.BackPool(ui);
         }
+        _currShow.Clear();
 
         // Saves achievement and week data each time the page closes.
         TKDataManager.Instance.SaveAchievementOrWeekRank();

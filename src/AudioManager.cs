@@ -6,7 +6,8 @@ using NaughtyAttributes;
 
 /// <summary>
 /// Plays music and sound effects through pooled AudioUnits and applies saved volumes to the mixer.
-/// Other code reaches it through the static delegates wired up in Awake.
+/// Other code reaches it through the static delegates wired up in Awake and taken off in
+/// OnDestroy.
 /// </summary>
 public class AudioManager : MonoSingle<AudioManager>
 {
@@ -82,9 +83,20 @@ public class AudioManager : MonoSingle<AudioManager>
         _configurations = new Dictionary<AudioType, AudioConfigurationSO>();
 
         _configs.ForEach(config => { _configurations.Add(config.AudioType, config.Configuration); });
+    }
 
-        // Pushes the saved volumes into the mixer at startup.
+    private void Start()
+    {
+        // Pushes the saved volumes into the mixer at startup; the mixer ignores them during Awake.
         ReadPlayerSoundSetting();
+    }
+
+    private void OnDestroy()
+    {
+        PlayMusicAudioEvent -= PlayMusicAudio;
+        PlaySFXAudioEvent -= PlaySFXAudio;
+        SetAudioEvent -= SetAudio;
+        PlayUISfxAudio -= PlayUISfx;
     }
 
     /// <summary>

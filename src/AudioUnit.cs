@@ -75,9 +75,9 @@ public class AudioUnit : MonoBehaviour
 
     public async Task FadeOut(float duration, bool backPoolAfter = false)
     {
-        // A unit already at full volume goes straight back to the pool, with no fade, even when
-        // backPoolAfter is false.
-        if (_audioSource.volume == 1)
+        // A silent unit has nothing to fade and goes straight back to the pool when backPoolAfter
+        // asks for it.
+        if (backPoolAfter && _audioSource.volume == 0)
         {
             OnFadeOutComplete();
             return;

@@ -26,7 +26,7 @@ public abstract class CompentPool<T> where T : Component
         childAnchor.SetParent(manager);
         childAnchor.localPosition = Vector3.zero;
         childAnchor.localEulerAngles = Vector3.zero;
-        childAnchor.localScale = Vector3.zero;
+        childAnchor.localScale = Vector3.one;
         return childAnchor;
     }
 

@@ -96,8 +96,10 @@ public class Gaming : UIBase
     {
         _tileManager.RecycleTileWhenClose();
         _stepController.UnLoadAllAd();
-        // Clearing the flag stops the next scheduled Timer tick from counting or rescheduling.
+        // Clearing the flag and the scheduled Timer tick stops the clock, so a Show within the second
+        // starts a single chain again.
         _gameContinue = false;
+        CancelInvoke(nameof(Timer));
         GameState.IsGaming = false;
         base.Close();
     }

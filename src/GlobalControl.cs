@@ -5,7 +5,7 @@ public class GlobalControl : MonoBehaviour
     private void Update()
     {
 #if UNITY_ANDROID
-        if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
+        if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Menu))
         {
             EventSystemManager.I.Send<ClickMenuFormDevice>();
         }

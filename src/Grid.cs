@@ -11,6 +11,8 @@ public abstract class Grid<T> where T : MapCell
 
     private T[,] _grid;
 
+    private static readonly Random _random = new Random();
+
     /// <summary>
     /// 创建具体节点
     /// </summary>
@@ -60,8 +62,7 @@ public abstract class Grid<T> where T : MapCell
     /// </summary>
     public T GetRandomRoadPoint()
     {
-        Random random = new Random();
-        int randomIndex = random.Next(0, AllCellList.Count);
+        int randomIndex = _random.Next(0, AllCellList.Count);
         return AllCellList[randomIndex];
     }
     
@@ -70,8 +71,7 @@ public abstract class Grid<T> where T : MapCell
     /// </summary>
     public T GetRandomSpecialStructurePoint()
     {
-        Random random = new Random();
-        int randomIndex = random.Next(0, AllCellList.Count);
+        int randomIndex = _random.Next(0, AllCellList.Count);
         return AllCellList[randomIndex];
     }
     

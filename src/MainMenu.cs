@@ -21,8 +21,18 @@ public class MainMenu : UIBase
     protected override void Register()
     {
         MonoSingle<UIManager>.I.Register(this);
-        // Appended with +=, so every Register call adds another handler to UpdateActiveValue.
-        UpdateActiveValue += () => { _vitalityValue.text = TKDataManager.Instance.PlayerData.RewardCount.ToString(); };
+        // Appended with +=; OnDestroy takes this menu's handler off again.
+        UpdateActiveValue += UpdateVitalityValue;
+    }
+
+    private void UpdateVitalityValue()
+    {
+        _vitalityValue.text = TKDataManager.Instance.PlayerData.RewardCount.ToString();
+    }
+
+    private void OnDestroy()
+    {
+        UpdateActiveValue -= UpdateVitalityValue;
     }
 
     protected override void Show()

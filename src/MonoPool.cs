@@ -50,7 +50,7 @@ public abstract class MonoPool<T> : MonoBehaviour where T : Component
     {
         for (int i = 0; i < productCount; i++)
         {
-            Create();
+            _Availables.Push(Create());
         }
     }
 

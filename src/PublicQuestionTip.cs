@@ -18,6 +18,7 @@ public class PublicQuestionTip : UIBase
     private Action _cancelCallBack;
     private Action _confirmCallBack;
     private Action _beforeShow;
+    private Action _getReward;
 
     /// <summary>
     /// Finds the scene object on first use and caches it.
@@ -46,6 +47,8 @@ public class PublicQuestionTip : UIBase
         _tipContext.text = content;
         _cancelCallBack = cancelCallBack;
         _confirmCallBack = confirmCallBack;
+        _beforeShow = null;
+        _getReward = null;
 
         // Flag stays true until Confirm or Cancel clears it.
         GameState.IsPopUpsPrompt = true;
@@ -53,8 +56,8 @@ public class PublicQuestionTip : UIBase
     }
 
     /// <summary>
-    /// The extra beforeShow runs inside Show; it stays stored and also runs for later plain
-    /// ShowQuestionTip calls.
+    /// The extra beforeShow runs inside Show, and getReward runs on confirm before the confirm
+    /// callback; a later plain ShowQuestionTip call clears both.
     /// </summary>
     public async void ShowQuestionTip(string content, Action confirmCallBack, Action cancelCallBack, Action beforeShow,
         Action getReward)
@@ -63,6 +66,7 @@ public class PublicQuestionTip : UIBase
         _cancelCallBack = cancelCallBack;
         _confirmCallBack = confirmCallBack;
         _beforeShow = beforeShow;
+        _getReward = getReward;
 
         GameState.IsPopUpsPrompt = true;
         await OnShow();
@@ -90,11 +94,12 @@ public class PublicQuestionTip : UIBase
         // Hide finishes before the callback, so a callback that opens another page does not race
         // this one closing.
         await OnHide();
+        _getReward?.Invoke();
         _confirmCallBack?.Invoke();
         // Waits a frame before clearing the flag so input handled in the same frame still sees a
-        // prompt open.
+        // prompt open; a callback that opened the tip again keeps it set.
         await Task.Yield();
-        GameState.IsPopUpsPrompt = false;
+        GameState.IsPopUpsPrompt = IsShowing;
     }
 
     /// <summary>
@@ -106,7 +111,7 @@ public class PublicQuestionTip : UIBase
         await OnHide();
         _cancelCallBack?.Invoke();
         await Task.Yield();
-        GameState.IsPopUpsPrompt = false;
+        GameState.IsPopUpsPrompt = IsShowing;
     }
 
 }

@@ -32,8 +32,8 @@ public class RuntimePlayerManager : RuntimeDataManager<PlayerDataTK>
         var data = TKDataManager.Instance.PlayerData;
         var staticData = TKDataManager.Instance.StaticData;
         int currday = TimeTool.GetCurrDayOfYear();
-        // 如果相差日期大于一则表示需要更新日任务
-        if (currday - data.LastLoginDay >= 1)
+        // 如果日期不同则表示需要更新日任务 (a day number below the stored one is a new year)
+        if (currday != data.LastLoginDay)
         {
             data.LastLoginDay = currday;
             var randomDays = SingleBase<AchievementCheck>.I.UpdateDayTask();
@@ -44,8 +44,9 @@ public class RuntimePlayerManager : RuntimeDataManager<PlayerDataTK>
             needSave = true;
         }
         int currWeek = TimeTool.GetCurrWeekOfYear();
-        // A new week also resets the weekly counters and rebuilds the rival scores.
-        if (currWeek - data.LastLoginWeek >= 1)
+        // A new week, or a new year's week, also resets the weekly counters and rebuilds the rival
+        // scores.
+        if (currWeek != data.LastLoginWeek)
         {
             data.LastLoginWeek = currWeek;
             var randomTasks = SingleBase<AchievementCheck>.I.UpdateWeekTask();
@@ -63,9 +64,10 @@ public class RuntimePlayerManager : RuntimeDataManager<PlayerDataTK>
             System.Random random = new System.Random();
             for (int i = 0; i < 100; i++)
             {
-                // buff is weeks since first login. With buff 1: max 1157, middle 583. With buff 4
-                // both clamps bind: max about 974, middle about 562. min is always 63.
-                int buff = data.LastLoginWeek - data.FirstLoginWeek;
+                // buff is weeks since first login in the year, at least 1. With buff 1: max 1157,
+                // middle 583. With buff 4 both clamps bind: max about 974, middle about 562. min is
+                // always 63.
+                int buff = Mathf.Max(1, data.LastLoginWeek - data.FirstLoginWeek);
                 int max = 50 * buff + (int) (1107 *
                           Mathf.Clamp(1 - 0.1f * (buff - 1), 0.7f, 1));
                 int middle = 30 * buff + (int)(1107 * 

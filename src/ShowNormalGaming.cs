@@ -16,6 +16,11 @@ public class ShowNormalGaming : ShowPauseToggle<MainMenu, Gaming>
         ShowNormal += OnTrigger;
     }
 
+    private void OnDestroy()
+    {
+        ShowNormal -= OnTrigger;
+    }
+
     private GameMode _startGameMode => GameMode.Normal;
 
     /// <summary>

@@ -15,6 +15,11 @@ public class ShowRankGaming : ShowPauseToggle<MainMenu, Gaming>
         ShowRank += OnTrigger;
     }
 
+    private void OnDestroy()
+    {
+        ShowRank -= OnTrigger;
+    }
+
     private GameMode _startGameMode => GameMode.Rank;
 
     /// <summary>

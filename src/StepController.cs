@@ -52,6 +52,11 @@ public class StepController : MonoSingle<StepController>,IGetRewardCallback
       FrameWorkEvent.StartNewGame += OnStartNewGame;
    }
 
+   private void OnDestroy()
+   {
+      FrameWorkEvent.StartNewGame -= OnStartNewGame;
+   }
+
    private void OnStartNewGame()
    {
      TKDataManager.Instance.PlayerData.ResetDestroyAndBackItemCount();

@@ -37,7 +37,8 @@ public class StepMemory
         }
         for (int i = 1; i < _stepMemory.Length; i++)
             _stepMemory[i - 1] = _stepMemory[i];
-        ++StepRecordCount;
+        // The count stops at the number of slots, as the oldest step has fallen out.
+        StepRecordCount = System.Math.Min(StepRecordCount + 1, _stepMemory.Length);
         _stepMemory[_stepMemory.Length - 1] = newStep;
     }
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Newtonsoft.Json;
@@ -65,7 +66,8 @@ public class LocalDataSave<T> : IDataSave<T> where T : PlayerData
         if (data != null)
         {
             var currTimeStamp = TimeTool.GetTimeStamp(true)- data.LastLoginTimestamp;
-            if (currTimeStamp > 1 * 24 * 60 * 60)
+            // A login on a later calendar day counts, however few hours have passed.
+            if (DateTimeOffset.FromUnixTimeSeconds(data.LastLoginTimestamp).LocalDateTime.Date < DateTime.Today)
             {
                 Debug.Log($"currTimeStamp : {currTimeStamp},data.LastLoginTimestamp : {data.LastLoginTimestamp}");
                 data.LastLoginTimestamp = TimeTool.GetTimeStamp(true);

@@ -31,7 +31,11 @@ public class StartUpTests
         Assert.True(File.Exists(Path.Combine(host.Data, "SaveFile.es3")));
         Assert.DoesNotContain("WeekRankScore", File.ReadAllText(achievements));
 
+        var save = host.LoadSave();
+        save["LastLoginTimestamp"] = new System.DateTimeOffset(System.DateTime.Today).ToUnixTimeSeconds() - 1;
+        host.WriteSave(save);
         output = host.Run("wait 12\nscreen\nclick ShowActiveTask\nclick CloseActiveTask\n");
+        Assert.Equal(1, (int)host.LoadSave()["LoginDayCount"]);
         screens = GameHost.Screens(output);
         Assert.DoesNotContain("TaptapLogin", output);
         Assert.Contains("panel MainMenu", screens[0]);

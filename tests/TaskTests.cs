@@ -32,8 +32,9 @@ public class TaskTests
 
         string before = string.Join(",", Rows(GameHost.Screens(host.Run("wait 12\nclick ShowRankList\nclick _next\nclick _next\nscreen\n"))[0], "_scoreNum"));
         var save = host.LoadSave();
-        save["LastLoginDay"] = (int)save["LastLoginDay"] - 1;
-        save["LastLoginWeek"] = (int)save["LastLoginWeek"] - 1;
+        // Numbers above today's, as a save from last December holds in January.
+        save["LastLoginDay"] = (int)save["LastLoginDay"] % 366 + 1;
+        save["LastLoginWeek"] = (int)save["LastLoginWeek"] % 54 + 1;
         host.WriteSave(save);
         screens = GameHost.Screens(host.Run("wait 12\nclick ShowActiveTask\nscreen\nclick CloseActiveTask\nclick ShowRankList\nclick _next\nclick _next\nscreen\n"));
         Assert.DoesNotContain("_hadGet", screens[0]);

@@ -298,6 +298,8 @@ namespace UnityEngine
         {
             Engine.Invokes.Add((Time.time + time, this, methodName));
         }
+
+        public void CancelInvoke(string methodName) => Engine.Invokes.RemoveAll(i => i.target == this && i.method == methodName);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -42,6 +42,7 @@ namespace UnityEngine
     {
         Escape = 27,
         Home = 278,
+        Menu = 319,
     }
 
     public enum TouchPhase
