@@ -133,6 +133,7 @@ public class AssetBundleManager : MonoBehaviour
         }
 
         StartInitSequence.LoadPrompt.Invoke("文件下载中 ……");
+        GameState.HotUpdateSuccess = true;
         foreach (string updateFile in downloadFileList)
         {
             string savePath = ApplicationConst.LocalABRootPath + "/" + updateFile;
@@ -147,7 +148,7 @@ public class AssetBundleManager : MonoBehaviour
             UnityWebRequest req = UnityWebRequest.Get(path);
             Coroutine processCoro = StartCoroutine(UpdateDownProcess(req, downProcess));
             yield return req.SendWebRequest();
-            if (req.isNetworkError)
+            if (req.isNetworkError || req.isHttpError)
             {
                 Debug.Log(req.error);
                 GameState.HotUpdateSuccess = false;
@@ -164,8 +165,6 @@ public class AssetBundleManager : MonoBehaviour
 
             yield return new WaitForEndOfFrame();
         }
-
-        GameState.HotUpdateSuccess = true;
     }
 
     /// <summary>
@@ -175,7 +174,7 @@ public class AssetBundleManager : MonoBehaviour
     {
         do
         {
-            processCallBack.Invoke(request.downloadProgress, request.downloadHandler.data.Length);
+            processCallBack?.Invoke(request.downloadProgress, request.downloadHandler.data.Length);
             yield return _wait;
         } while (!request.isDone);
     }

@@ -12,7 +12,7 @@ public class ColorTool
         float g = bg / 255f;
         float b = bb / 255f;
 
-        // Unity colour channels run from 0 to 1, so alpha 255 is clamped to fully opaque.
-        return new Color(r, g, b, 255);
+        // Unity colour channels run from 0 to 1, so fully opaque is alpha 1.
+        return new Color(r, g, b, 1);
     }
 }

@@ -22,6 +22,8 @@ public class CustomAwaiter<T> : INotifyCompletion
  
     public T GetResult()
     {
+        // An exception passed to Complete is thrown at the await.
+        if (_exception != null) throw _exception;
         return _result;
     }
  

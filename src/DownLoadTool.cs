@@ -28,9 +28,8 @@ public class DownLoadTool
             await Task.Yield();
         }
 
-        // Only network errors fail. HTTP errors such as 404 fall through and save the error body
-        // as the file.
-        if (unityWebRequest.isNetworkError)
+        // Network and HTTP errors such as 404 fail; nothing is saved.
+        if (unityWebRequest.isNetworkError || unityWebRequest.isHttpError)
         {
             Debug.Log("Download Error:" + unityWebRequest.error);
             // The fail callback must not be null.
@@ -57,7 +56,7 @@ public class DownLoadTool
         // Yielding the operation resumes once the request is finished.
         yield return unityWebRequest.SendWebRequest();
 
-        if (unityWebRequest.isNetworkError)
+        if (unityWebRequest.isNetworkError || unityWebRequest.isHttpError)
         {
             Debug.Log("Download Error:" + unityWebRequest.error);
             downFailCallback.Invoke();
@@ -71,7 +70,7 @@ public class DownLoadTool
     
     /// <summary>
     /// An instance method on a class otherwise used statically; the progress callback is given 0 on
-    /// failure and 1 on success.
+    /// a network or HTTP failure and 1 on success.
     /// </summary>
     IEnumerator DownloadFileForServer(string url, string resSaveName, string fileSavePath, Action<float> callBack)
     {
@@ -79,9 +78,8 @@ public class DownLoadTool
         request.SendWebRequest();
         while (true)
         {
-            // Checked before the error test, so a finished request that failed still reports 1 and
-            // saves its body.
-            if (request.isDone)
+            // A finished request that failed goes to the error test below and saves nothing.
+            if (request.isDone && !request.isNetworkError && !request.isHttpError)
             {
                 callBack(1);
                 var array = request.downloadHandler.data;
@@ -92,7 +90,7 @@ public class DownLoadTool
                 yield break;
             }
 
-            if (request.isNetworkError)
+            if (request.isNetworkError || request.isHttpError)
             {
                 callBack(0);
                 Debug.Log("Download Error:" + request.error);

@@ -20,6 +20,7 @@ public class ImageTool
         // Apply is not called, but EncodeToPNG reads the CPU copy that ReadPixels fills.
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0, false);
         var bytes = tex.EncodeToPNG();
+        Object.Destroy(tex);
 
         // A fixed shared-storage path on Android.
         var path = "/storage/emulated/0/Pictures/Lanvovio";
@@ -51,6 +52,7 @@ public class ImageTool
         tex.ReadPixels(targetRect, 0, 0, false);
         tex.Apply();
         var bytes = tex.EncodeToPNG();
+        Object.Destroy(tex);
 
        
         

@@ -39,6 +39,11 @@ public class InitLoadPage : UIBase
         _netPrompt.RegisterNetWorkConnect(CheckUpdate);
     }
 
+    private void OnDestroy()
+    {
+        StartInitSequence.LoadPrompt -= UpdatePrompt;
+    }
+
 
     private void UpdatePrompt(string prompt)
     {

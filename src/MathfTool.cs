@@ -4,12 +4,12 @@ using System.Linq;
 
 public class MathfTool
 {
+    private static readonly Random _rand = new Random();
+
     public static int GetRandom(int min, int max)
     {
-        // A new Random on each call; calls close together can return the same value. Max is
-        // exclusive.
-        var rand = new Random();
-        return rand.Next(min, max);
+        // One shared Random, so calls close together do not repeat a seed. Max is exclusive.
+        return _rand.Next(min, max);
     }
 
     /// <summary>

@@ -30,7 +30,7 @@ public class NetworkTool
     {
         try
         {
-            var ping = new System.Net.NetworkInformation.Ping();
+            using var ping = new System.Net.NetworkInformation.Ping();
             // Blocks the calling thread for up to 3000 ms; avoid calling it on the main thread.
             var pingReply = ping.Send("www.baidu.com", 3000);
             if (pingReply!=null && pingReply.Status == System.Net.NetworkInformation.IPStatus.Success)

@@ -13,12 +13,13 @@ public static class RectExtendTool
     public static async Task DoScaleAsync(this RectTransform rect, Vector3 startScale, Vector3 endScale, float animTime)
     {
         // t runs from 0 toward 1 as Time.time nears endTime. Example: with animTime 0.2 and 0.05 s
-        // left, t is 0.75. An animTime of 0 skips the loop.
+        // left, t is 0.75. An animTime of 0 skips the loop; the end scale is set after it.
         var endTime = Time.time + animTime;
         while (Time.time < endTime)
         {
              rect.localScale = Vector3.Lerp(startScale, endScale, 1 - (endTime-Time.time) / animTime);
              await Task.Yield();
         }
+        rect.localScale = endScale;
     }
 }

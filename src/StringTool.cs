@@ -13,11 +13,10 @@ public class StringTool
         int result = 0;
         for (int i = 0; i < byteArray.Length; i++)
         {
-            // Each letter adds its offset from 'A' plus 26 times its distance from the end. "A"
-            // gives 0, "B" 1, "AB" 27.
-            result += byteArray[i] - 65 + (byteArray.Length - 1 - i) * 26;
+            // Base 26 with 'A' as 1, less one at the end. "A" gives 0, "B" 1, "AB" 27, "BA" 52.
+            result = result * 26 + byteArray[i] - 64;
         }
 
-        return result;
+        return result - 1;
     }
 }

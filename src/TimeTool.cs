@@ -30,9 +30,8 @@ public class TimeTool
     public static string GetFormatTime(long timeStamp,bool notMill)
     {
         var dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970,1,1));
-        // Always scales by seconds (10,000,000 ticks), so a millisecond stamp is not interpreted
-        // as milliseconds.
-        var ticks = dateTime.AddTicks(timeStamp * 10000000);
+        // A second is 10,000,000 ticks and a millisecond 10,000.
+        var ticks = dateTime.AddTicks(timeStamp * (notMill ? 10000000 : 10000));
         if (notMill)
         {
             return ticks.ToString("yyyy-MM-dd HH:mm:ss");

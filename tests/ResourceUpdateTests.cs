@@ -68,11 +68,14 @@ public class ResourceUpdateTests
             using var writer = new StreamWriter(zip.CreateEntry("RankScore.json").Open());
             writer.Write($"{{\"RankDataContainers\":{{\"Normal\":[{scores}],\"Rank\":[{scores}]}}}}");
         }
-        using (var manifest = ZipFile.Open(Path.Combine(served, "AssetBundles"), ZipArchiveMode.Create))
+        void Manifest(string bundles)
         {
+            File.Delete(Path.Combine(served, "AssetBundles"));
+            using var manifest = ZipFile.Open(Path.Combine(served, "AssetBundles"), ZipArchiveMode.Create);
             using var writer = new StreamWriter(manifest.CreateEntry("AssetBundleManifest").Open());
-            writer.Write("data 0123456789abcdef0123456789abcdef\n");
+            writer.Write(bundles);
         }
+        Manifest("data 0123456789abcdef0123456789abcdef\n");
 
         using var host = new GameHost();
         using (var server = new SlowServer(served))
@@ -88,8 +91,10 @@ public class ResourceUpdateTests
             Assert.Contains("not need down", host.Err);
 
             File.Delete(Path.Combine(host.Data, "AssetBundles", "data"));
+            Manifest("data 0123456789abcdef0123456789abcdef\ngone 0123456789abcdef0123456789abcdef\n");
             host.Run("wait 20\n", "--res-server", server.Url);
             Assert.Contains("data down:", host.Err);
+            Assert.Contains("HTTP/1.1 404", host.Err);
         }
 
         string offline = host.Run("wait 12\nscreen\n", "--res-server", "http://127.0.0.1:9");
