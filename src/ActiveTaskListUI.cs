@@ -104,23 +104,23 @@ public class ActiveTaskListUI : UIBase
             CloseCurrShow(taskType, index);
         }
 
-        // Keys 1 and 2 select daily or weekly; the order is unclaimed rewards, then locked, then
+        // The daily or the weekly group is shown; the order is unclaimed rewards, then locked, then
         // claimed.
         switch (taskType)
         {
             //每日
             case TaskType.Daily:
                 _currShowTaskType = TaskType.Daily;
-                ShowTask(TKDataManager.Instance.StaticData.AllUnLockNotGetAchievements[1]);
-                ShowTask(TKDataManager.Instance.StaticData.AllNotUnlockAchievements[1]);
-                ShowTask(TKDataManager.Instance.StaticData.AllUnLockAndGetAchievements[1]);
+                ShowTask(TKDataManager.Instance.StaticData.AllUnLockNotGetAchievements[GameConst.DayTask]);
+                ShowTask(TKDataManager.Instance.StaticData.AllNotUnlockAchievements[GameConst.DayTask]);
+                ShowTask(TKDataManager.Instance.StaticData.AllUnLockAndGetAchievements[GameConst.DayTask]);
                 break;
             //每周
             default:
                 _currShowTaskType = TaskType.Weekly;
-                ShowTask(TKDataManager.Instance.StaticData.AllUnLockNotGetAchievements[2]);
-                ShowTask(TKDataManager.Instance.StaticData.AllNotUnlockAchievements[2]);
-                ShowTask(TKDataManager.Instance.StaticData.AllUnLockAndGetAchievements[2]);
+                ShowTask(TKDataManager.Instance.StaticData.AllUnLockNotGetAchievements[GameConst.WeekTask]);
+                ShowTask(TKDataManager.Instance.StaticData.AllNotUnlockAchievements[GameConst.WeekTask]);
+                ShowTask(TKDataManager.Instance.StaticData.AllUnLockAndGetAchievements[GameConst.WeekTask]);
                 break;
         }
     }

@@ -41,8 +41,8 @@ public class MainMenu : UIBase
         _showContinue.CheckHadContinue();
 
         //完成成就提示
-        if (_StaticData.AllUnLockNotGetAchievements[1].Count > 0 ||
-            _StaticData.AllUnLockNotGetAchievements[2].Count > 0)
+        if (_StaticData.AllUnLockNotGetAchievements[GameConst.DayTask].Count > 0 ||
+            _StaticData.AllUnLockNotGetAchievements[GameConst.WeekTask].Count > 0)
         {
             _taskRedPrompt.SetActive(true);
         }

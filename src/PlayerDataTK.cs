@@ -198,11 +198,11 @@ public class PlayerDataTK : PlayerData
         LastLoginWeek = TimeTool.GetCurrWeekOfYear();
         // Cells are keyed row * 4 + column, 0 to 15. For example, row 2, column 3 is key 11. Map
         // is rebuilt above, so Add cannot hit a duplicate when Init runs again.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < GameConst.Rows; i++)
         {
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < GameConst.Columns; j++)
             {
-                Map.Add(i * 4 + j, 0);
+                Map.Add(i * GameConst.Columns + j, 0);
             }
         }
     }
@@ -212,11 +212,11 @@ public class PlayerDataTK : PlayerData
     /// </summary>
     private void ResetMap()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < GameConst.Rows; i++)
         {
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < GameConst.Columns; j++)
             {
-                Map[i * 4 + j] = 0;
+                Map[i * GameConst.Columns + j] = 0;
             }
         }
     }

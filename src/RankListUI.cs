@@ -43,8 +43,8 @@ public class RankListUI : UIBase
 
     private void SwitchToBefore()
     {
-        // RankType values are treated as 1 to 3; clamping makes the first page the lower limit.
-        RankType beforeType = (RankType)Mathf.Clamp((int)_showType - 1, 1, 3);
+        // Clamping to the first and last RankType makes the first page the lower limit.
+        RankType beforeType = (RankType)Mathf.Clamp((int)_showType - 1, (int)RankType.Normal, (int)RankType.Integral);
         if (beforeType == _showType)
         {
             _before.interactable = false;
@@ -62,14 +62,14 @@ public class RankListUI : UIBase
     /// <param name="rankType"></param>
     private void CheckSwitchCanClick(RankType rankType)
     {
-        // Values 1 and 3 are the ends of the page range and disable the matching arrow.
-        switch ((int)rankType)
+        // Normal and Integral are the ends of the page range and disable the matching arrow.
+        switch (rankType)
         {
-            case 1:
+            case RankType.Normal:
                 _before.interactable = false;
                 _next.interactable = true;
                 break;
-            case 3:
+            case RankType.Integral:
                 _before.interactable = true;
                 _next.interactable = false;
                 break;
@@ -82,8 +82,8 @@ public class RankListUI : UIBase
 
     private void SwitchToNext()
     {
-        // Clamped to 3, so pressing next on the last page only disables the button.
-        RankType nextType = (RankType)Mathf.Clamp((int)_showType + 1, 1, 3);
+        // Clamped to the last RankType, so pressing next on the last page only disables the button.
+        RankType nextType = (RankType)Mathf.Clamp((int)_showType + 1, (int)RankType.Normal, (int)RankType.Integral);
         if (nextType == _showType)
         {
             _next.interactable = false;
@@ -114,7 +114,7 @@ public class RankListUI : UIBase
     private void ShowRankNumber(int index)
     {
         // index is zero-based, so 0 to 99 show 1 to 100 and 100 or more show "99+".
-        if (index >= 100)
+        if (index >= GameConst.RankCount)
         {
             _rankNum.text = "99+";
         }
@@ -211,11 +211,11 @@ public class RankListUI : UIBase
         ShowRankNumber(sortIndex);
 
         //展示数据UI
-        if (sortIndex < 100)
+        if (sortIndex < GameConst.RankCount)
         {
             // Player is inside the top 100, so 100 slots hold 99 entries plus the player; the list
             // needs at least 99 entries.
-            ShowData(100);
+            ShowData(GameConst.RankCount);
         }
         else //排名比数据还后面
         {
@@ -223,7 +223,7 @@ public class RankListUI : UIBase
             // last, labelled "99+".
             ShowData(99);
             //展示数据
-            RankUiItem uiItem = GetUI(100, playerData);
+            RankUiItem uiItem = GetUI(GameConst.RankCount, playerData);
             uiItem.IsPlayer(true);
             uiItem.SetIsLast();
         }
@@ -236,6 +236,6 @@ public class RankListUI : UIBase
 
         _scrollRect.verticalNormalizedPosition = 1;
         //回收
-        BackSurplus(100);
+        BackSurplus(GameConst.RankCount);
     }
 }

@@ -37,10 +37,10 @@ public class RuntimePlayerManager : RuntimeDataManager<PlayerDataTK>
         {
             data.LastLoginDay = currday;
             var randomDays = SingleBase<AchievementCheck>.I.UpdateDayTask();
-            staticData.AllNotUnlockAchievements[1] = randomDays;
+            staticData.AllNotUnlockAchievements[GameConst.DayTask] = randomDays;
             // 更新任务的同时将数据清空
-            staticData.AllUnLockNotGetAchievements[1].Clear();
-            staticData.AllUnLockAndGetAchievements[1].Clear();
+            staticData.AllUnLockNotGetAchievements[GameConst.DayTask].Clear();
+            staticData.AllUnLockAndGetAchievements[GameConst.DayTask].Clear();
             needSave = true;
         }
         int currWeek = TimeTool.GetCurrWeekOfYear();
@@ -50,10 +50,10 @@ public class RuntimePlayerManager : RuntimeDataManager<PlayerDataTK>
         {
             data.LastLoginWeek = currWeek;
             var randomTasks = SingleBase<AchievementCheck>.I.UpdateWeekTask();
-            staticData.AllNotUnlockAchievements[2] = randomTasks;
+            staticData.AllNotUnlockAchievements[GameConst.WeekTask] = randomTasks;
 
-            staticData.AllUnLockNotGetAchievements[2].Clear();
-            staticData.AllUnLockAndGetAchievements[2].Clear();
+            staticData.AllUnLockNotGetAchievements[GameConst.WeekTask].Clear();
+            staticData.AllUnLockAndGetAchievements[GameConst.WeekTask].Clear();
             data.CurrWeekDayTaskUnlockCount = 0;
             data.WeekTaskUnlockCount = 0;
             data.GetScoreInCurrWeek = 0;
@@ -62,7 +62,7 @@ public class RuntimePlayerManager : RuntimeDataManager<PlayerDataTK>
 
             // Builds 100 generated rival scores for the weekly board.
             System.Random random = new System.Random();
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < GameConst.RankCount; i++)
             {
                 // buff is weeks since first login in the year, at least 1. With buff 1: max 1157,
                 // middle 583. With buff 4 both clamps bind: max about 974, middle about 562. min is

@@ -28,20 +28,20 @@ public class StaticData
     public StaticData()
     {
         AllNotUnlockAchievements = new Dictionary<int, List<Achievement>>();
-        AllNotUnlockAchievements.Add(1,SingleBase<AchievementCheck>.I.UpdateDayTask());
-        AllNotUnlockAchievements.Add(2, SingleBase<AchievementCheck>.I.UpdateWeekTask());
-        AllNotUnlockAchievements.Add(3, MonoSingle<LoadAllData>.I.AchievementContainer
-            .Achievements[3].Values.ToList());
+        AllNotUnlockAchievements.Add(GameConst.DayTask, SingleBase<AchievementCheck>.I.UpdateDayTask());
+        AllNotUnlockAchievements.Add(GameConst.WeekTask, SingleBase<AchievementCheck>.I.UpdateWeekTask());
+        AllNotUnlockAchievements.Add(GameConst.AchievementTask, MonoSingle<LoadAllData>.I.AchievementContainer
+            .Achievements[GameConst.AchievementTask].Values.ToList());
         
         AllUnLockNotGetAchievements = new Dictionary<int, List<Achievement>>();
-        AllUnLockNotGetAchievements.Add(1, new List<Achievement>());
-        AllUnLockNotGetAchievements.Add(2, new List<Achievement>());
-        AllUnLockNotGetAchievements.Add(3, new List<Achievement>());
+        AllUnLockNotGetAchievements.Add(GameConst.DayTask, new List<Achievement>());
+        AllUnLockNotGetAchievements.Add(GameConst.WeekTask, new List<Achievement>());
+        AllUnLockNotGetAchievements.Add(GameConst.AchievementTask, new List<Achievement>());
 
         AllUnLockAndGetAchievements = new Dictionary<int, List<Achievement>>();
-        AllUnLockAndGetAchievements.Add(1, new List<Achievement>());
-        AllUnLockAndGetAchievements.Add(2, new List<Achievement>());
-        AllUnLockAndGetAchievements.Add(3, new List<Achievement>());
+        AllUnLockAndGetAchievements.Add(GameConst.DayTask, new List<Achievement>());
+        AllUnLockAndGetAchievements.Add(GameConst.WeekTask, new List<Achievement>());
+        AllUnLockAndGetAchievements.Add(GameConst.AchievementTask, new List<Achievement>());
 
         // 初始化排行榜数据
         {
@@ -54,7 +54,7 @@ public class StaticData
                                            UnityEngine.Mathf.Clamp(0.5f - 0.1f * (buff - 1), 0.4f, 0.5f));
             int min = 63;
             WeekRankScore = new List<int>();
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < GameConst.RankCount; i++)
             {
                 WeekRankScore.Add(RuntimePlayerManager.GetWeekScore(random.Next(0,3), max,middle,min,
                     random ,random.Next(0,10)));

@@ -47,14 +47,14 @@ public class TKDataManager : UserPrefsManager<PlayerDataTK>
         // Without a move list, the whole 4x4 matrix is copied, and empty cells are saved as 0.
         if (moves == null)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < GameConst.Rows; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < GameConst.Columns; j++)
                 {
                     if (MonoSingle<GameTileManager>.I.Matrix[i, j] == null)
-                        PlayerData.Map[i * 4 + j] = 0;
+                        PlayerData.Map[i * GameConst.Columns + j] = 0;
                     else
-                        PlayerData.Map[i * 4 + j] = MonoSingle<GameTileManager>.I.Matrix[i, j].Level;
+                        PlayerData.Map[i * GameConst.Columns + j] = MonoSingle<GameTileManager>.I.Matrix[i, j].Level;
                 }
             }
         }
@@ -66,22 +66,22 @@ public class TKDataManager : UserPrefsManager<PlayerDataTK>
                 switch (tileActor.MoveType)
                 {
                     case MoveType.Add:
-                        PlayerData.Map[tileActor.NewRow * 4 + tileActor.NewColumn]
+                        PlayerData.Map[tileActor.NewRow * GameConst.Columns + tileActor.NewColumn]
                             = tileActor.NewLevel;
                         break;
                     case MoveType.Delete:
-                        PlayerData.Map[tileActor.NewRow * 4 + tileActor.NewColumn] = 0;
+                        PlayerData.Map[tileActor.NewRow * GameConst.Columns + tileActor.NewColumn] = 0;
                         break;
                     // The merged level is read from the live matrix, so the merge must already be
                     // applied on the board.
                     case MoveType.Merge:
-                        PlayerData.Map[tileActor.MergeOnePos.x * 4 + tileActor.MergeOnePos.y] = 0;
-                        PlayerData.Map[tileActor.NewRow * 4 + tileActor.NewColumn] =
+                        PlayerData.Map[tileActor.MergeOnePos.x * GameConst.Columns + tileActor.MergeOnePos.y] = 0;
+                        PlayerData.Map[tileActor.NewRow * GameConst.Columns + tileActor.NewColumn] =
                             MonoSingle<GameTileManager>.I.Matrix[tileActor.NewRow,tileActor.NewColumn].Level;
                         break;
                     case MoveType.Move:
-                        PlayerData.Map[tileActor.MergeOnePos.x * 4 + tileActor.MergeOnePos.y] = 0;
-                        PlayerData.Map[tileActor.NewRow * 4 + tileActor.NewColumn] = tileActor.NewLevel;
+                        PlayerData.Map[tileActor.MergeOnePos.x * GameConst.Columns + tileActor.MergeOnePos.y] = 0;
+                        PlayerData.Map[tileActor.NewRow * GameConst.Columns + tileActor.NewColumn] = tileActor.NewLevel;
                         break;
                 }
         }
