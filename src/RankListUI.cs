@@ -152,7 +152,7 @@ public class RankListUI : UIBase
 
     private void ShowRankList(RankType rankType)
     {
-        List<RankDataItem> _dataItems = _data.GetDataByType(rankType);
+        List<RankDataItem> dataItems = _data.GetDataByType(rankType);
         RankDataItem playerData = new RankDataItem()
         {
             Score = ShowRankScore(rankType)
@@ -171,7 +171,7 @@ public class RankListUI : UIBase
         }
 
         // Zero-based place of the player's score in the list, sorted high to low.
-        int sortIndex = MathfTool.GetSortIndexInList(_dataItems, playerData, SortType.ReverseOrder);
+        int sortIndex = MathfTool.GetSortIndexInList(dataItems, playerData, SortType.ReverseOrder);
 
         //放入排位
         RankUiItem GetUI(int dataIndex, RankDataItem dataItem)
@@ -200,7 +200,7 @@ public class RankListUI : UIBase
                 }
                 else
                 {
-                    GetUI(i, _dataItems[j]).IsPlayer(false);
+                    GetUI(i, dataItems[j]).IsPlayer(false);
                     j++;
                 }
             }

@@ -123,8 +123,8 @@ public class StartInitSequence : MonoSingle<StartInitSequence>,IFangChenMiCallBa
         yield return MonoSingle<SceneLoad>.I.LoadGameScene();
         
         //隐藏加载页
-        var _loadHide = hotInitLoadPage.OnHide();
-        yield return new WaitUntil(()=>_loadHide.IsCompleted);
+        var loadHide = hotInitLoadPage.OnHide();
+        yield return new WaitUntil(()=>loadHide.IsCompleted);
         // The UI camera is turned off only after the game scene has loaded and the load page has
         // hidden.
         MonoSingle<SceneLoad>.I.SetUICamer(false);

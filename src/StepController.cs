@@ -162,12 +162,12 @@ public class StepController : MonoSingle<StepController>,IGetRewardCallback
    /// <summary>
    /// Entering destroy mode is immediate; leaving it is delayed by SwitchNotDestroyRun.
    /// </summary>
-   private void SetState(bool isD)
+   private void SetState(bool isDestroyMode)
    {
-     if (isD)
+     if (isDestroyMode)
      {
-       GameState.IsDestroyMode = isD;
-       DeleteMode(isD);
+       GameState.IsDestroyMode = isDestroyMode;
+       DeleteMode(isDestroyMode);
      }
      else
      {

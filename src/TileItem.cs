@@ -238,10 +238,10 @@ public class TileItem : MonoBehaviour
         return seq;
     }
 
-    private void SetBack(bool _isFront)
+    private void SetBack(bool isFront)
     {
-        _front.gameObject.SetActive(_isFront);
-        _back.gameObject.SetActive(!_isFront);
+        _front.SetActive(isFront);
+        _back.SetActive(!isFront);
     }
 
     private WaitForEndOfFrame _wait = new WaitForEndOfFrame();
