@@ -82,11 +82,10 @@ public class DownLoadTool
             if (request.isDone && !request.isNetworkError && !request.isHttpError)
             {
                 callBack(1);
-                var array = request.downloadHandler.data;
                 var saveFile = Application.persistentDataPath + "/" + fileSavePath;
                 // The target folder sits under persistentDataPath, and no completion callback is
                 // passed.
-                SaveFile(array, saveFile, resSaveName, null);
+                SaveFile(request.downloadHandler.data, saveFile, resSaveName, null);
                 yield break;
             }
 

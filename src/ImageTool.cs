@@ -13,10 +13,10 @@ public class ImageTool
         // Pixels are only readable once the frame has finished rendering.
         yield return new WaitForEndOfFrame();
 
-        float width = Screen.width;
-        float height = Screen.height;
+        int width = Screen.width;
+        int height = Screen.height;
 
-        var tex = new Texture2D((int) width, (int) height, TextureFormat.RGB24, false);
+        var tex = new Texture2D(width, height, TextureFormat.RGB24, false);
         // Apply is not called, but EncodeToPNG reads the CPU copy that ReadPixels fills.
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0, false);
         var bytes = tex.EncodeToPNG();

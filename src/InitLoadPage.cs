@@ -54,7 +54,7 @@ public class InitLoadPage : UIBase
 
     public void DownCallBack(float downProcess, int downLength)
     {
-        if (!_downProcessGo.gameObject.activeSelf) _downProcessGo.gameObject.SetActive(true);
+        if (!_downProcessGo.activeSelf) _downProcessGo.SetActive(true);
 
         
         _downProcessBar.fillAmount = Mathf.Clamp01(downProcess);
@@ -106,7 +106,7 @@ public class InitLoadPage : UIBase
 
     public void HideDownProcess()
     {
-        _downProcessGo.gameObject.SetActive(false);
+        _downProcessGo.SetActive(false);
     }
 
     public async void StartCheckUpdate()
@@ -128,7 +128,7 @@ public class InitLoadPage : UIBase
     protected override async void Show()
     {
         base.Show();
-        _downProcessGo.gameObject.SetActive(false);
+        _downProcessGo.SetActive(false);
     }
 
     public override void Start()
@@ -139,10 +139,10 @@ public class InitLoadPage : UIBase
 
     private void CheckUpdate()
     {
-        _downProcessGo.gameObject.SetActive(true);
+        _downProcessGo.SetActive(true);
         assetBundleManager.CheckAsset(async () =>
         {
-            _downProcessGo.gameObject.SetActive(false);
+            _downProcessGo.SetActive(false);
 
             FrameWorkEvent.CheckUpdateEnd();
 

@@ -7,10 +7,10 @@ public class PublicTool
     public static bool FindGameObjectByPathFromRoot(string path, out Transform findResult)
     {
         // GameObject.Find returns only active objects, so an inactive target reports false.
-        var temp = GameObject.Find(path);
-        if (temp != null)
+        var found = GameObject.Find(path);
+        if (found != null)
         {
-            findResult = temp.transform;
+            findResult = found.transform;
 
             return true;
         }

@@ -49,7 +49,7 @@ public class SceneLoad : MonoSingle<SceneLoad>
         }
 
         // After this, a later call with true would touch a destroyed object.
-        Destroy(_uiCamera.gameObject);
+        Destroy(_uiCamera);
     }
 
     public void LoadScene(string strLevelName, bool isShowLoading = true)

@@ -141,7 +141,7 @@ public class StartInitSequence : MonoSingle<StartInitSequence>,IFangChenMiCallBa
             await _taptapAntiPrompt.OnHide();
         }
         _antiIsPass = true;
-        Debug.Log($"anti is pass");
+        Debug.Log("anti is pass");
     }
 
     /// <summary>
@@ -149,7 +149,7 @@ public class StartInitSequence : MonoSingle<StartInitSequence>,IFangChenMiCallBa
     /// </summary>
     public async void OnFangChenMiNotPass()
     {
-        Debug.Log($"taptap anit not pass re show");
+        Debug.Log("taptap anit not pass re show");
         await _taptapAntiPrompt.OnShow();
     }
 

@@ -8,8 +8,7 @@ public class StringTool
     {
         char[] stringChar = column.ToArray();
         ASCIIEncoding asciiEncoding = new ASCIIEncoding();
-        byte[] byteArray = new byte[] {};
-        byteArray = asciiEncoding.GetBytes(stringChar);
+        byte[] byteArray = asciiEncoding.GetBytes(stringChar);
         int result = 0;
         for (int i = 0; i < byteArray.Length; i++)
         {

@@ -195,7 +195,6 @@ public class TileItem : MonoBehaviour
     public void CounterclockwiseRotate()
     {
         _rotateVector = -1;
-        return;
     }
 
     /// <summary>
